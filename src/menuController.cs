@@ -112,6 +112,8 @@ public class menuController : MonoBehaviour
 
 	private void Start()
 	{
+		base.InvokeRepeating("waitCounterM", 1f, 1f);
+		base.StartCoroutine("checkInternetConnection");
 		this.adWait.SetActive(false);
 		// -1 is Unity's SleepTimeout.NeverSleep, keeping the screen awake.
 		Screen.sleepTimeout = -1;
@@ -242,6 +244,16 @@ public class menuController : MonoBehaviour
 			this.buttonsBtn.GetComponent<Image>().color = Color.white;
 			this.tiltBtn.GetComponent<Image>().color = Color.white;
 		}
+	}
+
+	/// <summary>
+	/// The steering, buttons and tilt buttons of the settings dialog: saves the control mode that a
+	/// level reads, and highlights it.
+	/// </summary>
+	public void modeButton(string mode)
+	{
+		PlayerPrefs.SetString("mode", mode);
+		this.greenColor();
 	}
 
 	/// <summary>
