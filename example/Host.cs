@@ -124,6 +124,7 @@ public static class Host
 	public static void Run(string line)
 	{
 		string[] word = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		KeyCode Key() => Enum.Parse<KeyCode>(word[1]);
 		try
 		{
 			switch (word.FirstOrDefault())
@@ -137,19 +138,17 @@ public static class Host
 					}
 					break;
 				case "key":
-					KeyCode key = Enum.Parse<KeyCode>(word[1]);
-					Input.down.Add(key);
-					Input.held.Add(key);
+					Run("hold " + Key());
 					Engine.Frame(FrameTime);
-					Input.held.Remove(key);
+					Input.held.Remove(Key());
 					break;
 				case "hold":
-					Input.down.Add(Enum.Parse<KeyCode>(word[1]));
-					Input.held.Add(Enum.Parse<KeyCode>(word[1]));
+					Input.down.Add(Key());
+					Input.held.Add(Key());
 					break;
 				case "release":
-					Input.held.Remove(Enum.Parse<KeyCode>(word[1]));
-					Input.up.Add(Enum.Parse<KeyCode>(word[1]));
+					Input.held.Remove(Key());
+					Input.up.Add(Key());
 					break;
 				case "click":
 					MonoBehaviour clicked = Engine.Scripts().FirstOrDefault(s => s.GetType().GetMethod(word[1]) != null);

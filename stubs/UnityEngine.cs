@@ -29,7 +29,7 @@ namespace UnityEngine
 
 		internal static int FrameCount;
 
-		/// <summary>Unscaled tolerance for due times summed from frame times.</summary>
+		/// <summary>Seconds of tolerance for due times reached by summing frame times.</summary>
 		private const double Epsilon = 1e-5;
 
 		/// <summary>Drops the scene, the time and the saved preferences, then builds scene 0.</summary>
@@ -41,6 +41,7 @@ namespace UnityEngine
 			AudioListener.volume = 1f;
 			Quit = false;
 			Input.held.Clear();
+			Input.mousePosition = Input.acceleration = default(Vector3);
 			Load(0);
 		}
 
@@ -55,15 +56,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls a method of a script by name, private ones too, as Unity calls its messages.</summary>
-		internal static bool Call(object target, string method, params object[] args)
+		internal static void Call(object target, string method, params object[] args)
 		{
 			MethodInfo info = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (info == null)
-			{
-				return false;
-			}
-			info.Invoke(target, info.GetParameters().Length == 0 ? null : args);
-			return true;
+			info?.Invoke(target, info.GetParameters().Length == 0 ? null : args);
 		}
 
 		/// <summary>Every script of the scene, on active and inactive objects.</summary>
@@ -74,7 +70,8 @@ namespace UnityEngine
 		{
 			FrameCount++;
 			Time.deltaTime = seconds * Time.timeScale;
-			foreach (Rigidbody body in Objects.SelectMany(o => o.components.OfType<Rigidbody>()))
+			List<Rigidbody> bodies = Objects.SelectMany(o => o.components.OfType<Rigidbody>()).ToList();
+			foreach (Rigidbody body in bodies)
 			{
 				body.force = default(Vector3);
 				body.torque = default(Vector3);
@@ -111,7 +108,7 @@ namespace UnityEngine
 					routine.Step();
 				}
 			}
-			foreach (Rigidbody body in Objects.SelectMany(o => o.components.OfType<Rigidbody>()).ToList())
+			foreach (Rigidbody body in bodies)
 			{
 				body.Step(Time.deltaTime);
 			}
@@ -139,7 +136,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>A running coroutine: it waits for a WaitForSeconds, or one frame for anything else yielded.</summary>
-	public class Coroutine
+	internal class Coroutine
 	{
 		internal MonoBehaviour owner;
 
@@ -273,13 +270,12 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName) => Engine.Invokes.RemoveAll(i => i.owner == this && i.method == methodName);
 
 		/// <summary>Starts a coroutine method by name and runs it to its first yield.</summary>
-		public Coroutine StartCoroutine(string methodName)
+		public void StartCoroutine(string methodName)
 		{
 			MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			Coroutine coroutine = new Coroutine { owner = this, routine = (IEnumerator)method.Invoke(this, null) };
 			Engine.Coroutines.Add(coroutine);
 			coroutine.Step();
-			return coroutine;
 		}
 
 		public static void print(object message) => Console.WriteLine(message);
