@@ -56,10 +56,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls a method of a script by name, private ones too, as Unity calls its messages.</summary>
-		internal static void Call(object target, string method, params object[] args)
+		internal static object Call(object target, string method, params object[] args)
 		{
 			MethodInfo info = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			info?.Invoke(target, info.GetParameters().Length == 0 ? null : args);
+			return info?.Invoke(target, info.GetParameters().Length == 0 ? null : args);
 		}
 
 		/// <summary>Every script of the scene, on active and inactive objects.</summary>
@@ -272,8 +272,7 @@ namespace UnityEngine
 		/// <summary>Starts a coroutine method by name and runs it to its first yield.</summary>
 		public void StartCoroutine(string methodName)
 		{
-			MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			Coroutine coroutine = new Coroutine { owner = this, routine = (IEnumerator)method.Invoke(this, null) };
+			Coroutine coroutine = new Coroutine { owner = this, routine = (IEnumerator)Engine.Call(this, methodName) };
 			Engine.Coroutines.Add(coroutine);
 			coroutine.Step();
 		}
