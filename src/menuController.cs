@@ -120,8 +120,7 @@ public class menuController : MonoBehaviour
 		this.isLevelSelection = false;
 		this.gotoMainPage();
 		this.greenColor();
-		// Without a saved value GetInt returns 0, so sound starts muted here, unlike gotoMainPage,
-		// which defaults to 1.
+		// Without a saved value GetInt returns 0, so sound starts muted.
 		if (PlayerPrefs.GetInt("volume") == 1)
 		{
 			AudioListener.volume = 1f;
@@ -295,14 +294,14 @@ public class menuController : MonoBehaviour
 		this.isHelp = false;
 		this.isSetting = false;
 		this.isLevelSelection = false;
-		// Defaults to 1 here, so a fresh install shows sound as on.
-		PlayerPrefs.GetInt("volume", 1);
-		if (PlayerPrefs.GetInt("volume", 1) == 0)
+		// Defaults to 0, as in Start, so a fresh install shows sound as off.
+		PlayerPrefs.GetInt("volume", 0);
+		if (PlayerPrefs.GetInt("volume", 0) == 0)
 		{
 			this.soundOn.SetActive(false);
 			this.soundOff.SetActive(true);
 		}
-		if (PlayerPrefs.GetInt("volume", 1) == 1)
+		if (PlayerPrefs.GetInt("volume", 0) == 1)
 		{
 			this.soundOn.SetActive(true);
 			this.soundOff.SetActive(false);

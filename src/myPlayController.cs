@@ -206,7 +206,8 @@ public class myPlayController : MonoBehaviour
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			this.isPause = !this.isPause;
-			// Pausing also clears firstTimeAd, and resumeButton sets it back.
+			// Pausing also clears firstTimeAd, and resumeButton sets it back unless the level has
+			// ended.
 			if (this.isPause && this.firstTimeAd)
 			{
 				this.controllerDg.SetActive(false);
@@ -227,24 +228,23 @@ public class myPlayController : MonoBehaviour
 		if (myPlayController.no_of_cars <= 0)
 		{
 			myPlayController.isLevelComplete = true;
-			// Saves the current build index as the highest won scene; the menu unlocks buttons
-			// from it.
-			PlayerPrefs.SetInt("levelComplete", Application.loadedLevel);
+			// Keeps the highest won scene's build index; the menu unlocks buttons from it.
+			PlayerPrefs.SetInt("levelComplete", Mathf.Max(PlayerPrefs.GetInt("levelComplete", 0), Application.loadedLevel));
 			base.CancelInvoke("dec");
 			if (this.isAdLoaded)
 			{
 				Application.LoadLevel(1);
-				if (this.firstTimeAd)
-				{
-					menuController.levelToLoad++;
-				}
-				if (!this.isAdLoaded)
-				{
-					Time.timeScale = 1f;
-					this.adWaitImage.SetActive(true);
-				}
-				this.firstTimeAd = false;
 			}
+			if (this.firstTimeAd)
+			{
+				menuController.levelToLoad++;
+			}
+			if (!this.isAdLoaded)
+			{
+				Time.timeScale = 1f;
+				this.adWaitImage.SetActive(true);
+			}
+			this.firstTimeAd = false;
 		}
 	}
 
@@ -351,7 +351,7 @@ public class myPlayController : MonoBehaviour
 	public void resumeButton()
 	{
 		Time.timeScale = 1f;
-		this.firstTimeAd = true;
+		this.firstTimeAd = !myPlayController.isGameOver && !myPlayController.isLevelComplete;
 		this.controllerDg.SetActive(true);
 		this.pauseDg.SetActive(false);
 		this.isPause = false;

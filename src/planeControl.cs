@@ -39,8 +39,8 @@ public class planeControl : MonoBehaviour {
 
 	void Start()
 	{
-		// Speed runs every 0.1 s from here, and it always calls race_pressed, so speed climbs by
-		// speedincrease ten times a second with no input at all.
+		// Speed runs every 0.1 s from here: speed climbs by speedincrease ten times a second while
+		// the race button is held.
 		InvokeRepeating("Speed", 0.1f, 0.1f);
 		isCar = true;
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
@@ -49,9 +49,10 @@ public class planeControl : MonoBehaviour {
 
 	void Speed()
 	{
-		// Unconditional, so holding Space adds a second increment per tick, and LeftAlt braking
-		// only offsets the automatic gain.
-		race_pressed();
+		if (raceDown)
+		{
+			race_pressed();
+		}
 
 		if (Input.GetKey(KeyCode.Space))
 		{

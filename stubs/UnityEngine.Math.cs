@@ -199,6 +199,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static float Repeat(float t, float length) => Math.Clamp(t - MathF.Floor(t / length) * length, 0f, length);
+		public static int Max(int a, int b) => Math.Max(a, b);
 
 		public static bool Approximately(float a, float b) => MathF.Abs(b - a) < MathF.Max(1E-06f * MathF.Max(MathF.Abs(a), MathF.Abs(b)), float.Epsilon * 8f);
 

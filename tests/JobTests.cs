@@ -247,12 +247,15 @@ public class JobTests
 	[Fact]
 	public void L3_AllCarsDestroyedCompletesTheLevel()
 	{
+		int levelToLoad = menuController.levelToLoad;
 		Open(3);
 		Run("set carToBeDestroy 0", "wait 0.1");
 		Assert.True(myPlayController.isLevelComplete);
 		Assert.False(myPlayController.isGameOver);
 		Assert.Equal(3, PlayerPrefs.GetInt("levelComplete"));
 		Assert.Equal(3, Application.loadedLevel);
+		Assert.Equal(levelToLoad + 1, menuController.levelToLoad);
+		Assert.True(Active("adWaitImage"));
 		Run("wait 1");
 		Assert.Equal(1, Application.loadedLevel);
 	}
@@ -260,13 +263,14 @@ public class JobTests
 	[Fact]
 	public void L3_CompleteOnceTheAdvertCountsAsLoadedLeavesAtOnce()
 	{
+		PlayerPrefs.SetInt("levelComplete", 9);
 		Open(4);
 		Run("wait 31.1");
 		int levelToLoad = menuController.levelToLoad;
 		Run("set no_of_cars 0", "wait 0.017");
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Equal(levelToLoad + 1, menuController.levelToLoad);
-		Assert.Equal(4, PlayerPrefs.GetInt("levelComplete"));
+		Assert.Equal(9, PlayerPrefs.GetInt("levelComplete"));
 	}
 
 	[Fact]
@@ -396,13 +400,15 @@ public class JobTests
 		Rigidbody body = Script<Rigidbody>("airPlane");
 		float speed = plane.speed;
 		Run("wait 1");
-		Assert.Equal(speed + 5f, plane.speed, 0.6f);
+		Assert.Equal(speed, plane.speed);
+		Run("click race_pressed", "wait 2", "click race_released");
+		Assert.Equal(speed + 10.5f, plane.speed, 0.6f);
 		Assert.Equal(plane.speed, body.force.z, 0.5f);
 		Assert.Equal(2f, body.force.y);
+		Run("hold LeftAlt", "wait 0.5", "release LeftAlt");
+		Assert.Equal(speed + 5.5f, plane.speed, 1.1f);
 		Run("hold Space", "wait 1", "release Space");
-		Assert.Equal(speed + 15f, plane.speed, 1.1f);
-		Run("hold LeftAlt", "wait 1", "release LeftAlt");
-		Assert.Equal(speed + 10f, plane.speed, 1.1f);
+		Assert.True(plane.speed > speed + 10f);
 		Assert.True(body.velocity.z > 0f);
 		Run("key M");
 		Assert.Single(Engine.Objects, o => o.name == "missile(Clone)");
