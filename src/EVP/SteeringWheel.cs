@@ -34,10 +34,10 @@ namespace EVP
 			this.wheelBeingHeld = false;
 			// Wheel sits at the left edge, 62% down the screen, sized (width + height) / 7 using
 			// integer division; on a 1280x720 screen that is 285 pixels square.
-			this.wheelPosition = new Rect((float)Screen.width * 0f, (float)Screen.height * 0.62f, (float)((Screen.width + Screen.height) / 7), (float)((Screen.width + Screen.height) / 7));
+			this.wheelPosition = new Rect(Screen.width * 0f, Screen.height * 0.62f, (Screen.width + Screen.height) / 7, (Screen.width + Screen.height) / 7);
 			// Rect y runs top-down in GUI space but Input.mousePosition runs bottom-up, so the
 			// centre's y is flipped here to compare with mouse input.
-			this.wheelCenter = new Vector2(this.wheelPosition.x + this.wheelPosition.width * 0.5f, (float)Screen.height - this.wheelPosition.y - this.wheelPosition.height * 0.5f);
+			this.wheelCenter = new Vector2(this.wheelPosition.x + this.wheelPosition.width * 0.5f, Screen.height - this.wheelPosition.y - this.wheelPosition.height * 0.5f);
 			this.wheelAngle = 0f;
 		}
 
@@ -61,21 +61,21 @@ namespace EVP
 			SteeringWheel.returningvalue = this.GetAngle();
 			if (this.wheelBeingHeld)
 			{
-				Vector2 a = Input.mousePosition;
+				Vector2 pointer = Input.mousePosition;
 				// Vector2.Angle is unsigned (0 to 180), so which side of the centre the pointer is
 				// on decides the sign below.
-				float num = Vector2.Angle(Vector2.up, a - this.wheelCenter);
+				float pointerAngle = Vector2.Angle(Vector2.up, pointer - this.wheelCenter);
 				// Within 20 pixels of the centre the angle swings wildly for tiny moves, so those
 				// frames are ignored.
-				if (Vector2.Distance(a, this.wheelCenter) > 20f)
+				if (Vector2.Distance(pointer, this.wheelCenter) > 20f)
 				{
-					if (a.x > this.wheelCenter.x)
+					if (pointer.x > this.wheelCenter.x)
 					{
-						this.wheelAngle += num - this.wheelTempAngle;
+						this.wheelAngle += pointerAngle - this.wheelTempAngle;
 					}
 					else
 					{
-						this.wheelAngle -= num - this.wheelTempAngle;
+						this.wheelAngle -= pointerAngle - this.wheelTempAngle;
 					}
 				}
 				if (this.wheelAngle > this.maximumAngle)
@@ -87,7 +87,7 @@ namespace EVP
 					this.wheelAngle = -this.maximumAngle;
 				}
 				// Stored every held frame so the next frame adds only the change since this one.
-				this.wheelTempAngle = num;
+				this.wheelTempAngle = pointerAngle;
 				if (Input.GetMouseButtonUp(0))
 				{
 					this.wheelBeingHeld = false;
@@ -96,29 +96,29 @@ namespace EVP
 			else
 			{
 				// The mouse y is flipped to GUI space before testing it against wheelPosition.
-				if (Input.GetMouseButtonDown(0) && this.wheelPosition.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)))
+				if (Input.GetMouseButtonDown(0) && this.wheelPosition.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 				{
-					Vector2 vector = Input.mousePosition;
+					Vector2 pointer = Input.mousePosition;
 					this.wheelBeingHeld = true;
-					this.wheelTempAngle = Vector2.Angle(Vector2.up, vector - this.wheelCenter);
+					this.wheelTempAngle = Vector2.Angle(Vector2.up, pointer - this.wheelCenter);
 				}
 				if (!Mathf.Approximately(0f, this.wheelAngle))
 				{
-					float num2 = this.wheelFreeSpeed * Time.deltaTime;
+					float step = this.wheelFreeSpeed * Time.deltaTime;
 					// Snaps to zero instead of overshooting when the last step is larger than the
 					// remaining angle; at 200 degrees per second and 60 fps each step is about 3.3
 					// degrees.
-					if (Mathf.Abs(num2) > Mathf.Abs(this.wheelAngle))
+					if (Mathf.Abs(step) > Mathf.Abs(this.wheelAngle))
 					{
 						this.wheelAngle = 0f;
 					}
 					else if (this.wheelAngle > 0f)
 					{
-						this.wheelAngle -= num2;
+						this.wheelAngle -= step;
 					}
 					else
 					{
-						this.wheelAngle += num2;
+						this.wheelAngle += step;
 					}
 				}
 			}
