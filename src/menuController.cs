@@ -115,8 +115,7 @@ public class menuController : MonoBehaviour
 		base.InvokeRepeating("waitCounterM", 1f, 1f);
 		base.StartCoroutine("checkInternetConnection");
 		this.adWait.SetActive(false);
-		// -1 is Unity's SleepTimeout.NeverSleep, keeping the screen awake.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		this.isLevelSelection = false;
 		this.gotoMainPage();
 		this.greenColor();

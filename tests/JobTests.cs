@@ -82,7 +82,7 @@ public class JobTests
 		Assert.DoesNotContain(true, new[] { "loadingImage", "settingDg", "helpDg", "quitDg", "levelSelectionDg", "soundOn" }.Select(Active));
 		Assert.True(Active("soundOff"));
 		Assert.Equal(0f, AudioListener.volume);
-		Assert.Equal(-1, Screen.sleepTimeout);
+		Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
 		Assert.True(Enumerable.Range(2, 9).All(n => Active("lockButton" + n)));
 		PlayerPrefs.SetInt("volume", 1);
 		PlayerPrefs.SetInt("levelComplete", 4);
