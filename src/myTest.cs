@@ -18,7 +18,7 @@ public class myTest : MonoBehaviour
 
 	private void Update()
 	{
-		base.transform.position = Vector3.MoveTowards(base.transform.position, this.target.position, (float)this.speed * Time.deltaTime);
+		base.transform.position = Vector3.MoveTowards(base.transform.position, this.target.position, this.speed * Time.deltaTime);
 	}
 
 	private void secondAnim()
