@@ -220,11 +220,7 @@ public class myPlayController : MonoBehaviour
 				this.resumeButton();
 			}
 		}
-		this.noOfCarsText.text = string.Concat(new object[]
-		{
-			myPlayController.no_of_cars,
-			string.Empty
-		});
+		this.noOfCarsText.text = string.Empty + myPlayController.no_of_cars;
 		if (myPlayController.no_of_cars <= 0)
 		{
 			myPlayController.isLevelComplete = true;
